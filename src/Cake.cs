@@ -23,6 +23,7 @@ namespace Game1
             {
                 if (collectables[i] != null && checkCollision(collectables[i].collisionbounds, charRec))
                 {
+                    collected++;
                     collectables.RemoveAt(i);
                     return true;
                 }

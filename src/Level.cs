@@ -36,7 +36,7 @@ namespace Game1
         /// </summary>
         public void readInLevel()
         {
-            string filename = "Content\\level.txt";
+            string filename = Path.Combine(AppContext.BaseDirectory, "Content", "level.txt");
             string[] lines = File.ReadAllLines(filename);
             //file consists of lines with numbers. one line is one set of tiles in x axis
             //every number is to be placed ona vector
