@@ -137,7 +137,7 @@ namespace Game1
                 }
             }
 
-            if (collectables.Count > 1)
+            if (collectables.Count > 0)
             {
                 foreach (Collectable i in collectables)
                 {

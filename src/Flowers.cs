@@ -21,8 +21,7 @@ namespace Game1
         public void Update(Rectangle charRec)
         {
 
-            // RemoveAt shifts later items down, so the flower after a removed one is skipped until
-            // the next frame.
+            // RemoveAt shifts later items down, so the index steps back to check the next flower.
             for (int i = 0; i < collectables.Count(); i++)
             {
                 if (collectables[i] != null)
@@ -33,6 +32,7 @@ namespace Game1
                         // removed.
                         collected++;
                         collectables.RemoveAt(i);
+                        i--;
                     }
                 }
             }

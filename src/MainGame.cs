@@ -102,6 +102,7 @@ namespace Game1
             
             minCollected = 30;
 
+            spriteBatch?.Dispose();
             spriteBatch = new SpriteBatch(GraphicsDevice);
             font = Content.Load<SpriteFont>("snickels");
             scoreFont = Content.Load<SpriteFont>("TitleFont");

@@ -1,5 +1,6 @@
 using System.Linq;
 using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using Xunit;
 
@@ -61,10 +62,13 @@ namespace Game1.Tests
             Play();
             Flowers flowers = Get<Flowers>("flowers");
             Collectable flower = flowers.collectables[0];
+            Collectable next = flowers.collectables[1];
             flower.position = new Vector2(30, 575);
+            next.position = new Vector2(35, 575);
             Frame();
             Assert.DoesNotContain(flower, flowers.collectables);
-            Assert.Equal(1, flowers.collected);
+            Assert.DoesNotContain(next, flowers.collectables);
+            Assert.Equal(2, flowers.collected);
         }
 
         [Fact]
@@ -148,10 +152,12 @@ namespace Game1.Tests
         {
             Play();
             Level board = Get<Level>("board");
+            SpriteBatch batch = Get<SpriteBatch>("spriteBatch");
             HeldKeys.Add(Keys.T);
             Frame();
             HeldKeys.Clear();
             Assert.NotSame(board, Get<Level>("board"));
+            Assert.True(batch.IsDisposed);
             Assert.Equal(1499, Get<int>("maxtime"));
 
             SetField(game, "maxtime", 0);

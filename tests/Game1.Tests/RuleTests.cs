@@ -55,6 +55,8 @@ namespace Game1.Tests
             Assert.False(flowers.checkGround(new Rectangle(500, 576, 25, 25)));
             Assert.False(flowers.checkGround(new Rectangle(1490, 575, 25, 25)));
             Assert.False(flowers.checkGround(new Rectangle(310, 575, 25, 25)));
+            flowers.collectables.RemoveAt(1);
+            Assert.False(flowers.checkGround(new Rectangle(310, 575, 25, 25)));
         }
 
         [Fact]
