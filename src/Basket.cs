@@ -6,7 +6,7 @@ using Microsoft.Xna.Framework.Graphics;
 namespace Game1
 {
     /// <summary>
-    /// A basket pickup; Game1 makes the flowers resize when one is picked up.
+    /// A basket pickup; MainGame makes the flowers resize when one is picked up.
     /// </summary>
     class Basket:Collectables
     {

@@ -6,7 +6,7 @@ using Microsoft.Xna.Framework.Graphics;
 namespace Game1
 {
     /// <summary>
-    /// A cake pickup; Game1 multiplies the horizontal movement when one is taken.
+    /// A cake pickup; MainGame multiplies the horizontal movement when one is taken.
     /// </summary>
     class Cake:Collectables
     {
